@@ -221,7 +221,22 @@ namespace MySqlReplicationMonitor
                 // inside this loop, can reach the current master.
                 StrConnection = "server=" + SlaveIP[i] + ";user id=" + SlaveUser[i] + ";pwd=" + SlavePwd[i] + ";database=mysql;port=" + Slave_Port[i];
                 StrConnection2 = "server=" + MasterIP[i] + ";user id=" + MasterUser[i] + ";pwd=" + MasterPwd[i] + ";database=mysql;port=" + Master_Port[i];
-                DataTable dt = Operate.get_result("show slave status", "a", StrConnection);
+                DataTable dt;
+                try
+                {
+                    dt = Operate.get_result("show slave status", "a", StrConnection);
+                }
+                catch
+                {
+                    // 从机连接失败：与其他邮件一样，每台从机只通知一次，直到timer1清理MailCount
+                    if (Operate.getlistcount(MailCount, SlaveIP[i]) < 1)
+                    {
+                        error = 1;
+                        MailCount.Add(SlaveIP[i]);
+                        MailSend();
+                    }
+                    continue;
+                }
                 if (dt.Rows.Count == 0)
                 {
                     // A single "NoMeaning" key covers every slave that returns no status rows, so
