@@ -8,7 +8,7 @@ using Xunit;
 namespace MySqlReplicationMonitor.Tests
 {
     /// <summary>main's check of each replica (SlaveCheck, run by timer2): log lines, lag readings, alert mails and the alarm.</summary>
-    public class ReplicaCheckTests
+    public class ReplicaCheckTests : IDisposable
     {
         public ReplicaCheckTests()
         {
@@ -17,6 +17,11 @@ namespace MySqlReplicationMonitor.Tests
             {
                 if (Directory.Exists(folder)) Directory.Delete(folder, true);
             }
+        }
+
+        public void Dispose()
+        {
+            Servers.Repair();
         }
 
         [Fact]

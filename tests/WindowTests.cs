@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using MySqlMonitor;
@@ -6,9 +7,14 @@ using Xunit;
 namespace MySqlReplicationMonitor.Tests
 {
     /// <summary>The tray menu's windows: 异常检测\处理 (Status) and 引擎修改 (EngineChange).</summary>
-    public class WindowTests
+    public class WindowTests : IDisposable
     {
         public WindowTests()
+        {
+            Servers.Repair();
+        }
+
+        public void Dispose()
         {
             Servers.Repair();
         }
