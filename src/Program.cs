@@ -95,7 +95,7 @@ namespace MySqlReplicationMonitor
             // The file name has one-second resolution and the file is opened for append. Two
             // errors logged in the same second therefore share one file, separated by the dashed
             // line.
-            using (StreamWriter sw = new StreamWriter("ErrLog\\" + DateTime.Now.ToString("yyyyMMddhhmmss") + ".txt", true))
+            using (StreamWriter sw = new StreamWriter("ErrLog\\" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".txt", true))
             {
                 sw.WriteLine(str);
                 sw.WriteLine("---------------------------------------------------------");

@@ -75,6 +75,7 @@ namespace MySqlReplicationMonitor
                     {
                         MessageBox.Show("端口号必须是数字且范围在（0~65535）,错误的端口号：" + Master_Port[i] + "\r\n参数初始化失败！", "MySqlReplicationMonitor", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         Application.Exit();
+                        return;
                     }
                 }
                 for (int i=0; i < SlaveIP.Length; i++)
@@ -87,6 +88,7 @@ namespace MySqlReplicationMonitor
                     {
                         MessageBox.Show("端口号必须是数字且范围在（0~65535）,错误的端口号：" + Slave_Port[i] + "\r\n参数初始化失败！", "MySqlReplicationMonitor", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         Application.Exit();
+                        return;
                     }
                 }
                 try
@@ -97,6 +99,7 @@ namespace MySqlReplicationMonitor
                 {
                     MessageBox.Show("ErrorListCount的取值范围必须是整数\r\n参数初始化失败！", "MySqlReplicationMonitor", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     Application.Exit();
+                    return;
                 }
                 try
                 {
@@ -106,6 +109,7 @@ namespace MySqlReplicationMonitor
                 {
                     MessageBox.Show("TimeInterval的取值范围必须是整数\r\n参数初始化失败！", "MySqlReplicationMonitor", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     Application.Exit();
+                    return;
                 }
                 for(int j = 0;j < MailAd.Length; j++)
                 {
@@ -113,6 +117,7 @@ namespace MySqlReplicationMonitor
                     {
                         MessageBox.Show("配置参数MailAdress中"+ MailAd[j]+"邮件格式无效！", "MySqlReplicationMonitor", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         Application.ExitThread();
+                        return;
                     }
                 }
                 for (int j = 0; j < ToAd.Length; j++)
@@ -121,6 +126,7 @@ namespace MySqlReplicationMonitor
                     {
                         MessageBox.Show("配置参数ToAdress中" + ToAd[j] + "邮件格式无效！", "MySqlReplicationMonitor", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         Application.ExitThread();
+                        return;
                     }
                 }
                 for (int j = 0; j < ccc.Length; j++)
@@ -129,6 +135,7 @@ namespace MySqlReplicationMonitor
                     {
                         MessageBox.Show("配置参数cc中" + ccc[j] + "邮件格式无效！", "MySqlReplicationMonitor", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         Application.ExitThread();
+                        return;
                     }
                 }
                 // One progress step per primary plus one per replica. For example, 3 pairs gives a
@@ -170,6 +177,7 @@ namespace MySqlReplicationMonitor
                     MessageBox.Show("主机:" + MasterIP[i] + "\r\n用户名:" + MasterUser[i] + "\r\n密码:" + MasterPwd[i] + "\r\n端口号:" + Master_Port[i] + "\r\n以上配置错误，无法连接到数据库，请检查配置文件！", "MySqlReplicationMonitor", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     myCon.Close();
                     Application.Exit();
+                    return;
                 }
             }
 
@@ -193,6 +201,7 @@ namespace MySqlReplicationMonitor
                     MessageBox.Show("主机:" + SlaveIP[i] + "\r\n用户名:" + SlaveUser[i] + "\r\n密码:" + SlavePwd[i] + "\r\n端口号:" + Slave_Port[i] + "\r\n以上配置错误，无法连接到数据库，请检查配置文件！", "MySqlReplicationMonitor", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     myCon.Close();
                     Application.Exit();
+                    return;
                 }
             }
         }

@@ -75,6 +75,7 @@ namespace MySqlReplicationMonitor
         private List<string> MailCount = new List<string>();//解决重复地发送邮件问题 
         private int error = 0;
         private string Last_SQL_Error = "";
+        private Thread th = null;//检测线程，上次的检测未结束时不开启新的检测
 
 
 
@@ -165,6 +166,7 @@ namespace MySqlReplicationMonitor
             try
             {
                 system2.SetValue("run", Application.ExecutablePath);
+                system2.Close();
                 LocalMachine.Close();
                 MessageBox.Show("成功加载系统启动项", "MySqlReplicationMonitor", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
@@ -185,6 +187,7 @@ namespace MySqlReplicationMonitor
                 // DeleteValue throws when the value does not exist. The message box then reports
                 // that failure.
                 system2.DeleteValue("run");
+                system2.Close();
                 LocalMachine.Close();
                 MessageBox.Show("成功移除此系统启动项", "MySqlReplicationMonitor", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 
@@ -269,10 +272,9 @@ namespace MySqlReplicationMonitor
                         {
                             Operate.writeLog(DateTime.Now.ToString() + "  主机:" + MasterIP[i] + "  从机:" + SlaveIP[i] + "  复制正常   从机延迟时间:" + dt.Rows[0][32].ToString().Trim() + "s", SlaveIP[i]);
                         }
-                        if (IF_Analyze == "1")
+                        // A NULL Seconds_Behind_Master is no reading, so nothing is kept for it.
+                        if (IF_Analyze == "1" && !Convert.IsDBNull(dt.Rows[0][32]))
                         {
-                            // Convert.ToInt32 throws when Seconds_Behind_Master is NULL, which
-                            // ends the loop for the remaining slaves on this tick.
                             MySqlMonitor.Lines.Insertline(SlaveIP[i], DateTime.Now.ToString(), Convert.ToInt32(dt.Rows[0][32]));
                         }
                     }
@@ -386,8 +388,11 @@ namespace MySqlReplicationMonitor
                 // SlaveCheck runs on its own thread, so the error flag tested just below still
                 // holds the result of the previous run, not this one. That puts the sound one tick
                 // behind the mail.
-                Thread th = new Thread(new ThreadStart(SlaveCheck));
-                th.Start();
+                if (th == null || !th.IsAlive)
+                {
+                    th = new Thread(new ThreadStart(SlaveCheck));
+                    th.Start();
+                }
                 if (error == 1)
                 {
 
@@ -428,7 +433,7 @@ namespace MySqlReplicationMonitor
 
             // The alias is opened on every error tick. If it is still open from an earlier alarm,
             // the open fails and the play below restarts the existing alias.
-            mciSendString("open " + Application.StartupPath + "\\sound\\waring.mp3 alias temp_alias", null, 0, 0);
+            mciSendString("open \"" + Application.StartupPath + "\\sound\\waring.mp3\" alias temp_alias", null, 0, 0);
             mciSendString("play temp_alias repeat", null, 0, 0);
 
         }

@@ -25,9 +25,21 @@ namespace MySqlReplicationMonitor.Tests
         }
 
         [Fact]
-        public void Healthy_replica_logs_its_lag_and_keeps_the_reading()
+        public void Healthy_replica_logs_its_lag_and_keeps_the_reading_and_a_tick_while_a_check_runs_starts_no_other()
         {
-            Ui.Call(new main(), "SlaveCheck");
+            Func<int> connections = () => int.Parse(Servers.Sql("replica", "show global status like 'Connections'").Split('\t')[1]);
+            int before = connections();
+            Domain.Run(() =>
+            {
+                main form = new main();
+                Ui.Call(form, "timer2_Tick", null, EventArgs.Empty);
+                Ui.Call(form, "timer2_Tick", null, EventArgs.Empty);
+                Servers.WaitFor(() => File.Exists("Lines/127.0.0.1.csv"), "the check");
+                System.Threading.Thread.Sleep(500);
+                return null;
+            });
+            // The replica was reached twice since: by the one check, and by the count itself.
+            Assert.Equal(before + 2, connections());
             Assert.Matches(@"^\S+ \S+  主机:127\.0\.0\.1  从机:127\.0\.0\.1  复制正常   从机延迟时间:0s\s*$", File.ReadAllText("Log/127.0.0.1.txt"));
             Assert.Matches(@"^\S+ \S+,0\r\n$", File.ReadAllText("Lines/127.0.0.1.csv"));
         }
@@ -118,7 +130,7 @@ namespace MySqlReplicationMonitor.Tests
                 }
                 return new[] { Application.StartupPath };
             }, "SlavePort", "3307");
-            Assert.Equal(new[] { "close temp_alias", "open " + startup[0] + "\\sound\\waring.mp3 alias temp_alias", "play temp_alias repeat", "close temp_alias" },
+            Assert.Equal(new[] { "close temp_alias", "open \"" + startup[0] + "\\sound\\waring.mp3\" alias temp_alias", "play temp_alias repeat", "close temp_alias" },
                 File.ReadAllLines("winmm.log"));
         }
 
@@ -130,7 +142,11 @@ namespace MySqlReplicationMonitor.Tests
                 main form = new main();
                 form.Show();
                 Ui.Call(form, "timer2_Tick", null, EventArgs.Empty);
-                return new[] { Ui.Field<Timer>(form, "timer2").Enabled.ToString(), Application.OpenForms.OfType<MySqlMonitor.Status>().Count().ToString() };
+                string[] state = { Ui.Field<Timer>(form, "timer2").Enabled.ToString(), Application.OpenForms.OfType<MySqlMonitor.Status>().Count().ToString() };
+                // The windows would outlive the domain on the display, over the tray of a later test.
+                foreach (Form open in Application.OpenForms.Cast<Form>().ToArray()) open.Dispose();
+                Application.DoEvents();
+                return state;
             }, "IF_Monitor", "0");
             Assert.Equal(new[] { "False", "1" }, seen);
         }

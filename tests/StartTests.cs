@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -37,17 +38,21 @@ namespace MySqlReplicationMonitor.Tests
         }
 
         [Fact]
-        public void Start_up_check_with_lists_of_unequal_length_warns_and_exits()
+        public void Start_up_check_with_lists_of_unequal_length_or_a_value_that_is_no_number_warns_and_exits_without_connecting()
         {
-            string[] shown = Domain.Run(() =>
+            Func<string[]> run = () =>
             {
                 using (Dialogs dialogs = new Dialogs())
                 {
-                    Application.Run(new check());
-                    return dialogs.Shown.ToArray();
+                    check form = new check();
+                    Application.Run(form);
+                    // A connection test, had one started, would have reached the servers by now.
+                    Thread.Sleep(1000);
+                    return dialogs.Shown.Concat(new[] { "connecting: " + Ui.Field<BackgroundWorker>(form, "backgroundWorker1").IsBusy }).ToArray();
                 }
-            }, "SlaveUserID", "monitor;monitor");
-            Assert.Equal(new[] { "配置主从参数配置在数量上不一致，请检查更正!\r\n参数初始化失败！" }, shown);
+            };
+            Assert.Equal(new[] { "配置主从参数配置在数量上不一致，请检查更正!\r\n参数初始化失败！", "connecting: False" }, Domain.Run(run, "SlaveUserID", "monitor;monitor"));
+            Assert.Equal(new[] { "TimeInterval的取值范围必须是整数\r\n参数初始化失败！", "connecting: False" }, Domain.Run(run, "TimeInterval", "x"));
         }
 
         [Fact]
@@ -58,9 +63,11 @@ namespace MySqlReplicationMonitor.Tests
                 using (Dialogs dialogs = new Dialogs())
                 {
                     Application.Run(new check());
+                    Thread.Sleep(1000);
                     return dialogs.Shown.Concat(Application.OpenForms.OfType<main>().Select(form => "main opened")).ToArray();
                 }
-            }, "SlavePort", "3309");
+            }, "MasterPort", "3309", "SlavePort", "3309");
+            // The first server that can't be reached ends the check: the primary here, and its replica is not tried.
             Assert.Equal(new[] { "主机:127.0.0.1\r\n用户名:monitor\r\n密码:monitor\r\n端口号:3309\r\n以上配置错误，无法连接到数据库，请检查配置文件！" }, shown);
         }
 

@@ -46,8 +46,8 @@ namespace MySqlReplicationMonitor.Tests
                 Servers.WaitFor(() =>
                 {
                     Ui.Click(form, "btn_check");
-                    return Row(grid, 0)[3] == "Yes";
-                }, "the SQL thread to run");
+                    return Row(grid, 0)[2] == "Yes" && Row(grid, 0)[3] == "Yes";
+                }, "both threads to run");
                 Assert.Equal(new[] { "Yes", "Yes", "", "" }, Row(grid, 0).Skip(2).Where((cell, i) => i != 2));
             }
             Servers.Sql("primary", "drop table " + table);
