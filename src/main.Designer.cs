@@ -34,11 +34,11 @@ namespace MySqlReplicationMonitor
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.开机启动ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.取消开机启动ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.退出ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.重新启动ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.状态信息ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.异常信息ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.性能曲线ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.退出ToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.退出ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.关于ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.timer2 = new System.Windows.Forms.Timer(this.components);
             this.timer1 = new System.Windows.Forms.Timer(this.components);
@@ -62,10 +62,10 @@ namespace MySqlReplicationMonitor
             this.contextMenuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.开机启动ToolStripMenuItem,
             this.取消开机启动ToolStripMenuItem,
-            this.退出ToolStripMenuItem,
+            this.重新启动ToolStripMenuItem,
             this.状态信息ToolStripMenuItem,
             this.引擎修改ToolStripMenuItem,
-            this.退出ToolStripMenuItem1,
+            this.退出ToolStripMenuItem,
             this.关于ToolStripMenuItem});
             this.contextMenuStrip1.Name = "contextMenuStrip1";
             this.contextMenuStrip1.Size = new System.Drawing.Size(153, 180);
@@ -84,12 +84,12 @@ namespace MySqlReplicationMonitor
             this.取消开机启动ToolStripMenuItem.Text = "取消开机启动";
             this.取消开机启动ToolStripMenuItem.Click += new System.EventHandler(this.取消开机启动ToolStripMenuItem_Click);
             // 
-            // 退出ToolStripMenuItem
+            // 重新启动ToolStripMenuItem
             // 
-            this.退出ToolStripMenuItem.Name = "退出ToolStripMenuItem";
-            this.退出ToolStripMenuItem.Size = new System.Drawing.Size(152, 22);
-            this.退出ToolStripMenuItem.Text = "重新启动";
-            this.退出ToolStripMenuItem.Click += new System.EventHandler(this.退出ToolStripMenuItem_Click);
+            this.重新启动ToolStripMenuItem.Name = "重新启动ToolStripMenuItem";
+            this.重新启动ToolStripMenuItem.Size = new System.Drawing.Size(152, 22);
+            this.重新启动ToolStripMenuItem.Text = "重新启动";
+            this.重新启动ToolStripMenuItem.Click += new System.EventHandler(this.重新启动ToolStripMenuItem_Click);
             // 
             // 状态信息ToolStripMenuItem
             // 
@@ -115,12 +115,12 @@ namespace MySqlReplicationMonitor
             this.性能曲线ToolStripMenuItem.Text = "性能曲线";
             this.性能曲线ToolStripMenuItem.Click += new System.EventHandler(this.性能曲线ToolStripMenuItem_Click);
             // 
-            // 退出ToolStripMenuItem1
+            // 退出ToolStripMenuItem
             // 
-            this.退出ToolStripMenuItem1.Name = "退出ToolStripMenuItem1";
-            this.退出ToolStripMenuItem1.Size = new System.Drawing.Size(152, 22);
-            this.退出ToolStripMenuItem1.Text = "退出";
-            this.退出ToolStripMenuItem1.Click += new System.EventHandler(this.退出ToolStripMenuItem1_Click);
+            this.退出ToolStripMenuItem.Name = "退出ToolStripMenuItem";
+            this.退出ToolStripMenuItem.Size = new System.Drawing.Size(152, 22);
+            this.退出ToolStripMenuItem.Text = "退出";
+            this.退出ToolStripMenuItem.Click += new System.EventHandler(this.退出ToolStripMenuItem_Click);
             // 
             // 关于ToolStripMenuItem
             // 
@@ -169,8 +169,8 @@ namespace MySqlReplicationMonitor
         private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
         private System.Windows.Forms.ToolStripMenuItem 开机启动ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 取消开机启动ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem 重新启动ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 退出ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem 退出ToolStripMenuItem1;
         private System.Windows.Forms.ToolStripMenuItem 关于ToolStripMenuItem;
         private System.Windows.Forms.Timer timer2;
         private System.Windows.Forms.Timer timer1;

@@ -357,10 +357,8 @@ namespace MySqlReplicationMonitor
         #endregion
 
         #region 右键菜单重新启动
-        private void 退出ToolStripMenuItem_Click(object sender, EventArgs e)
+        private void 重新启动ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            // This handler restarts the program even though its name says exit. The menu text
-            // reads "重新启动".
             Application.Restart();
         }
 
@@ -368,7 +366,7 @@ namespace MySqlReplicationMonitor
         #endregion
 
         #region 右键菜单退出程序
-        private void 退出ToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void 退出ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Application.Exit();
         }

@@ -173,7 +173,7 @@ namespace MySqlReplicationMonitor.Tests
         public void Exit_ends_the_program()
         {
             main form = new main();
-            form.Load += delegate { form.BeginInvoke((MethodInvoker)(() => Ui.Click(form, "退出ToolStripMenuItem1"))); };
+            form.Load += delegate { form.BeginInvoke((MethodInvoker)(() => Ui.Click(form, "退出ToolStripMenuItem"))); };
             Application.Run(form);
             Assert.True(form.IsDisposed);
         }
