@@ -72,7 +72,7 @@ namespace MySqlReplicationMonitor
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "初始化检查";
             this.TransparencyKey = System.Drawing.Color.Black;
-            this.Load += new System.EventHandler(this.Form2_Load);
+            this.Load += new System.EventHandler(this.check_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 

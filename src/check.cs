@@ -56,7 +56,7 @@ namespace MySqlReplicationMonitor
         string[] ToAd = ToAdress.Split(',');
         string[] ccc = cc.Split(',');
 
-        private void Form2_Load(object sender, EventArgs e)
+        private void check_Load(object sender, EventArgs e)
         {
             // The lists are matched by index, so all eight must have the same count. For example,
             // two addresses with one user name fails here.
@@ -181,7 +181,7 @@ namespace MySqlReplicationMonitor
                 }
             }
 
-            // Bounding the loop by the primary count is valid only because Form2_Load required the
+            // Bounding the loop by the primary count is valid only because check_Load required the
             // replica lists to have the same length.
             for (int i = 0; i < MasterIP.Length; i++)
             {

@@ -157,7 +157,7 @@ namespace MySqlReplicationMonitor
             this.Text = "MySqlReplicationMonitor";
             this.TransparencyKey = System.Drawing.Color.Teal;
             this.WindowState = System.Windows.Forms.FormWindowState.Minimized;
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.main_Load);
             this.contextMenuStrip1.ResumeLayout(false);
             this.ResumeLayout(false);
 

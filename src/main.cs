@@ -60,7 +60,7 @@ namespace MySqlReplicationMonitor
         /// <summary>
         /// The setting is in seconds and is multiplied by 1000 to give the timer interval in
         /// milliseconds, so a value of 30 gives 30000 ms. A value of 0 makes the Timer.Interval
-        /// assignment in Form1_Load throw.
+        /// assignment in main_Load throw.
         /// </summary>
         private static int TimeInterval = 1000 * Convert.ToInt32(ConfigurationSettings.AppSettings["TimeInterval"]);   //设定每次检测的时间
         private string[] MasterIP = MasterAddress.Split(';');
@@ -144,7 +144,7 @@ namespace MySqlReplicationMonitor
         #endregion
 
         #region 软件初始化
-        private void Form1_Load(object sender, EventArgs e)
+        private void main_Load(object sender, EventArgs e)
         {
 
             timer2.Enabled = true;
