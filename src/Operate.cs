@@ -81,8 +81,7 @@ namespace MySqlReplicationMonitor
         /// </summary>
         public static void writeLog(string str, string ip)
         {
-            bool isExists = Directory.Exists("Log");
-            if (!isExists)
+            if (!Directory.Exists("Log"))
             {
                 Directory.CreateDirectory("Log");
             }

@@ -56,7 +56,7 @@ namespace MySqlReplicationMonitor
                 str = string.Format(message + "异常类型：{0}\r\n异常消息：{1}\r\n异常信息：{2}\r\n", error.GetType().Name, error.Message, error.StackTrace);
                 // Only the message of the most recent UI-thread exception is kept here; each new
                 // one overwrites the last.
-                infos = error.Message.ToString();
+                infos = error.Message;
             }
             else
             {
@@ -87,8 +87,7 @@ namespace MySqlReplicationMonitor
         {
             // The path is relative, so ErrLog is resolved against the current working directory
             // rather than the executable's folder.
-            bool isExists = Directory.Exists("ErrLog");
-            if (!isExists)
+            if (!Directory.Exists("ErrLog"))
             {
                 Directory.CreateDirectory("ErrLog");
             }

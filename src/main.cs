@@ -202,8 +202,7 @@ namespace MySqlReplicationMonitor
         #region 从机状态检测
         private void 关于ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            AboutBox1 str = new AboutBox1();
-            str.ShowDialog();
+            new AboutBox1().ShowDialog();
         }
 
         /// <summary>
@@ -420,8 +419,7 @@ namespace MySqlReplicationMonitor
                 // When IF_Monitor is not "1", the first tick turns the timer off and opens the
                 // status window instead of checking.
                 timer2.Enabled = false;
-                MySqlMonitor.Status f = new MySqlMonitor.Status();
-                f.Show();
+                new MySqlMonitor.Status().Show();
             }
         }
 
@@ -458,8 +456,7 @@ namespace MySqlReplicationMonitor
         #region 右键菜单 异常信息
         private void 异常信息ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            MySqlMonitor.Status f = new MySqlMonitor.Status();
-            f.Show();
+            new MySqlMonitor.Status().Show();
         }
         #endregion
 
@@ -473,8 +470,7 @@ namespace MySqlReplicationMonitor
         #region 右键菜单 引擎修改
         private void 引擎修改ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            MySqlMonitor.EngineChange f = new MySqlMonitor.EngineChange();
-            f.Show();
+            new MySqlMonitor.EngineChange().Show();
         }
         #endregion
 
